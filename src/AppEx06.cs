@@ -137,8 +137,8 @@ public class AppEx06 : MonoBehaviour
     {
         if (iCount > 0)
         {
-            Compare1A2B();
             iCount--;
+            Compare1A2B();
             txtCount.text = iCount.ToString();
             Reset();
         }
@@ -233,9 +233,9 @@ public class AppEx06 : MonoBehaviour
             }
         }
 
-        // Runs before PressSend decrements, so the first guess fills row 0 and the tenth fills row
+        // Runs after PressSend decrements, so the first guess fills row 0 and the tenth fills row
         // 9.
-        int iTime = 10 - iCount;
+        int iTime = 9 - iCount;
         txtR[iTime].text = (iTime + 1).ToString()+". ";
 
         for (int i = 0; i < 4; i++)

@@ -26,8 +26,8 @@ public class SpriteChange : MonoBehaviour
     void Update()
     {
         // iNum is frames per second from the base frame. Base 5, speed 3, 2 seconds gives frame
-        // 11.
-        iSec = iCurrentSec + (int)((Time.time - fStartTime) * iNum);
+        // 11. After the last frame comes frame 0 again.
+        iSec = (iCurrentSec + (int)((Time.time - fStartTime) * iNum)) % spSec.Length;
         imgSec.sprite = spSec[iSec];
 
         txtNum.text = iNum.ToString();
