@@ -12,6 +12,9 @@ public class AppEx06 : MonoBehaviour
     public Button[] btnNum;
     public Button btnSend;
     public Button btnBS;
+    /// <summary>
+    /// iKeyIn counts the digits entered so far (0 to 4) and is also the next slot to fill.
+    /// </summary>
     public int iKeyIn;
     public Text txtAnswer;
     public Text txtTime;
@@ -28,9 +31,6 @@ public class AppEx06 : MonoBehaviour
     /// Guesses left in the current code; Update ends the game when this reaches 0.
     /// </summary>
     public int iCount = 10;
-    /// <summary>
-    /// iKeyIn counts the digits entered so far (0 to 4) and is also the next slot to fill.
-    /// </summary>
     public int iStep;
     private float fRemainTime;
     private float fTotalTime = 60;
