@@ -235,14 +235,14 @@ public class AppEx06 : MonoBehaviour
 
         // Runs after PressSend decrements, so the first guess fills row 0 and the tenth fills row
         // 9.
-        int iTime = 9 - iCount;
-        txtR[iTime].text = (iTime + 1).ToString()+". ";
+        int iRow = 9 - iCount;
+        txtR[iRow].text = (iRow + 1).ToString()+". ";
 
         for (int i = 0; i < 4; i++)
         {
-            txtR[iTime].text += YNum[i].ToString();
+            txtR[iRow].text += YNum[i].ToString();
         }
-        txtR[iTime].text += " " + A.ToString() + "A" + B.ToString() + "B";
+        txtR[iRow].text += " " + A.ToString() + "A" + B.ToString() + "B";
 
         if (A == 4)
         {
