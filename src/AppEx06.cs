@@ -183,12 +183,12 @@ public class AppEx06 : MonoBehaviour
 
     void genRnd(int min, int max,int takeOut)
     {
-        int iCol = max - min + 1;
-        int iTemp = iCol;
+        int iSize = max - min + 1;
+        int iLeft = iSize;
         int ndxTemp;
-        int[] numAry = new int[iCol];
+        int[] numAry = new int[iSize];
 
-        for (int i = 0; i < iCol; i++)
+        for (int i = 0; i < iSize; i++)
         {
             numAry[i] = min + i;
         }
@@ -198,15 +198,15 @@ public class AppEx06 : MonoBehaviour
         // size.
         for (int i = 0; i < takeOut; i++)
         {
-            int iSec = Random.Range(0, iTemp);
-            Debug.Log(iSec.ToString()+" "+numAry[iSec].ToString());
-            CNum[i] = numAry[iSec];
+            int iPick = Random.Range(0, iLeft);
+            Debug.Log(iPick.ToString()+" "+numAry[iPick].ToString());
+            CNum[i] = numAry[iPick];
 
-            for (ndxTemp = iSec; ndxTemp < iTemp - 1; ndxTemp++)
+            for (ndxTemp = iPick; ndxTemp < iLeft - 1; ndxTemp++)
             {
                 numAry[ndxTemp] = numAry[ndxTemp + 1];
             }
-            iTemp--;
+            iLeft--;
         }
     }
 
