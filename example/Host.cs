@@ -121,7 +121,7 @@ public static class Host
         {
             return false;
         }
-        Log(btn.onClick.Invoke);
+        CatchAndLog(btn.onClick.Invoke);
         return true;
     }
 
@@ -180,14 +180,14 @@ public static class Host
         foreach (MonoBehaviour script in lstParts.OfType<MonoBehaviour>())
         {
             MethodInfo method = script.GetType().GetMethod(sMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            Log(() => method?.Invoke(script, null));
+            CatchAndLog(() => method?.Invoke(script, null));
         }
     }
 
     /// <summary>
     /// An exception from a script is logged and the frame goes on, as in the engine.
     /// </summary>
-    private static void Log(Action act)
+    private static void CatchAndLog(Action act)
     {
         try
         {
